@@ -1,5 +1,4 @@
 namespace DSS.App.TranscriptionModule {
-    using DSS.Events;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -7,11 +6,7 @@ namespace DSS.App.TranscriptionModule {
     using DSS.GUIControlLib;
     using DSS.GUIResourceLib;
     using DSS.PlayerLib;
-    using Common;
-    using DssAppCore;
     using DeviceOperation;
-    using DSS.DeviceOperationLib;
-    using DSSLogger;
 
     public partial class MainWindow : System.Windows.Forms.Form {
 
