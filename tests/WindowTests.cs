@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DSS.App.TranscriptionModule;
+using DSS.CommonGUILib;
+using DSS.GUIResourceLib;
 using DSS.DictationLib;
 using DSS.FileOperationLib;
 using DSS.FolderXMLLib;
@@ -168,6 +170,90 @@ namespace DSS.Tests
 			Assert.Equal(new[] { "Cut", "Copy", "Paste", "Delete" }, Texts(Get<ToolStrip>(window, "editToolbar")));
 			Assert.Equal(8u, UtilDataManager.GetInstance().UserMainWindow.clsTbStandard.uiSelectSpeakerOrder);
 			window.Close();
+		}
+
+		// ----- J4: the toolbar buttons follow the selected dictation
+
+		[Fact]
+		public void ButtonsFollowTheRulesForTheSelectedDictation()
+		{
+			AddDictation("b.dss", DictationStatus.InProgress);
+			AddDictation("a.dss", DictationStatus.Waiting);
+			MainWindow window = Start();
+			WorkArea workArea = Get<WorkArea>(window, "wkaDataField");
+			Assert.Equal(new[] { "a.dss", "b.dss" }, workArea.ContentsListsGridlines.Items.Cast<ListViewItem>().Select(i => i.Text));
+			Func<string, bool> enabled = name => Get<ToolStripItem>(window, name).Enabled;
+
+			Select(workArea, 0);
+			Assert.Equal(new[] { true, false, true, true }, new[] { "CutButton", "CopyButton", "DeleteButton", "StartTranscriptionButton" }.Select(enabled));
+			Select(workArea, 1);
+			Assert.Equal(new[] { false, false, true, false }, new[] { "CutButton", "CopyButton", "DeleteButton", "StartTranscriptionButton" }.Select(enabled));
+			Select(workArea, -1);
+			Assert.Equal(new[] { false, false, false, false }, new[] { "CutButton", "DeleteButton", "ConvertDictationButton", "SubmitEMailSplitButton" }.Select(enabled));
+
+			// The hot-key and speaker images follow the settings and the speaker in use.
+			ToolBarInfo images = Get<ToolBarInfo>(window, "toolBarInfo");
+			Assert.Same(images.GetImage(ToolBarInfo.ToolBarType.FooperationOffTool, ToolBarInfo.IconSize.Normal), Get<ToolStripItem>(window, "HotKeyButton").Image);
+			Assert.True(Get<ToolStripMenuItem>(window, "pCSpeakerMenuItem").Checked);
+			UtilDataManager.GetInstance().UserOtherSettings.uiHotKey = 1;
+			workArea.ContentsListsGridlines.ContentsInline.PerformClick();
+			Assert.Same(images.GetImage(ToolBarInfo.ToolBarType.FooperationOnTool, ToolBarInfo.IconSize.Normal), Get<ToolStripItem>(window, "HotKeyButton").Image);
+			Assert.True(workArea.ContentsListsGridlines.LabelEdit);
+			window.Close();
+		}
+
+		// ----- J5: the panes' right-click menus run the window's commands
+
+		[Fact]
+		public void PaneMenusRunTheWindowsCommandsOnTheSelectedDictation()
+		{
+			AddDictation("a.dss", DictationStatus.Waiting);
+			MainWindow window = Start();
+			WorkArea workArea = Get<WorkArea>(window, "wkaDataField");
+			Select(workArea, 0);
+
+			// Deleting a waiting dictation that another typist may hold asks first; No stops it.
+			LibraryTests.AnswerNextMessageBox(DialogResult.No);
+			MenuItem(workArea.ContentsListsGridlines, "Delete").PerformClick();
+			Assert.True(string.IsNullOrEmpty(workArea.HostLabel.Text));
+			LibraryTests.AnswerNextMessageBox(DialogResult.Yes);
+			MenuItem(workArea.ContentsListsGridlines, "Delete").PerformClick();
+			Assert.Equal("Delete: a.dss", workArea.HostLabel.Text);
+
+			// Launching on a dictation from another PC asks too.
+			LibraryTests.AnswerNextMessageBox(DialogResult.Yes);
+			MenuItem(workArea.InformationGridlines, "Start transcription").PerformClick();
+			Assert.Equal("Word processor: start transcription: a.dss", workArea.HostLabel.Text);
+			Assert.Equal(15, workArea.InformationGridlines.ContextMenuStrip.Items.Count);
+			Assert.Equal(16, workArea.ContentsListsGridlines.ContextMenuStrip.Items.Count);
+
+			Assert.False(Get<ToolStripItem>(window, "insertIndexMarkButton").Enabled);
+			MenuItem(workArea.InformationGridlines, "Play").PerformClick();
+			Assert.True(Get<ToolStripItem>(window, "insertIndexMarkButton").Enabled);
+			window.Close();
+		}
+
+		// ----- J6: closing while a transfer runs
+
+		[Fact]
+		public void ClosingDuringATransferWaitsForItToStop()
+		{
+			AddDictation("a.dss", DictationStatus.Waiting);
+			MainWindow window = Start();
+			WorkArea workArea = Get<WorkArea>(window, "wkaDataField");
+			Select(workArea, 0);
+			MenuItem(workArea.ContentsListsGridlines, "Submit by e-mail").PerformClick();
+			Assert.True(workArea.ToolsEvent.IsProcessing);
+			Assert.False(Get<ToolStripItem>(window, "SubmitEMailSplitButton").Enabled);
+
+			window.Close();
+			Assert.False(window.IsDisposed);
+			PopupProcess dialog = Get<PopupProcess>(window, "waitProcessDialog");
+			Assert.True(dialog.Visible);
+			Assert.Equal(Glossary.GetString(3073), dialog.ProcessMessage);
+			LibraryTests.WaitFor(() => { Application.DoEvents(); return window.IsDisposed; });
+			Assert.False(workArea.ToolsEvent.IsProcessing);
+			Assert.False(dialog.Visible);
 		}
 	}
 }
