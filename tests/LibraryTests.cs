@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -255,6 +257,26 @@ namespace DSS.Tests
 			Assert.Empty(Downloaded());
 
 			Assert.Equal(ResultCode.SMART_ERROR_INVALID_PARAMETER, FileOperation.Instance.DeviceConnect.Connect(null, false, true, out media));
+		}
+
+		[Fact]
+		public void DisposingCancelsTheBackgroundConnections()
+		{
+			Device device = NewRecorder();
+			DeviceConnect deviceConnect = new DeviceConnect();
+			MediaSetting media;
+			Thread worker;
+			// The index lock holds the worker at the index of the recorder's first folder until the connections are disposed.
+			Assert.True(new VoiceFolderXml(device.StoragePath).Create());
+			lock(typeof(FolderXml<VoiceFolderItem>).GetField("lockXml", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+			{
+				Assert.Equal(ResultCode.SMART_SUCCESS, deviceConnect.Connect(device, true, false, out media));
+				object connection = ((IList)typeof(DeviceConnect).GetField("connections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(deviceConnect))[0];
+				worker = (Thread)connection.GetType().GetField("thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(connection);
+				deviceConnect.Dispose();
+			}
+			worker.Join();
+			Assert.Null(FileOperation.Instance.Processor.GetStorageDeviceFolders(device));
 		}
 
 		// ----- J10: running, counting and cancelling file-operation commands

@@ -29,7 +29,11 @@ namespace DSS.FileOperationLib
 		/// </summary>
 		public void Dispose()
 		{
-			this.connections.Clear();
+			lock (lockConnections)
+			{
+				foreach(ConnectCommand cmd in connections) cmd.Dispose();
+				this.connections.Clear();
+			}
 		}
 
 		/// <summary>
