@@ -57,7 +57,7 @@ namespace DSS.Tests
 			return new DictationReference { FileName = fileName, DictationProcess = process, DictationStatus = status, TypistID = typist };
 		}
 
-		// ----- J7: which commands are allowed, by folder, module, process and status
+		// ----- which commands are allowed, by folder, module, process and status
 
 		[Theory]
 		[InlineData(FolderType.RecordingTray, ModuleType.AuthorModule, MainCommand.Copy, ResultCode.Success)]
@@ -139,7 +139,7 @@ namespace DSS.Tests
 			Assert.Equal(expected, ValidateExecuteCommand.ValidateCommnad(Item(process, status), new FolderReference(FolderType.Download, "f"), command, ModuleType.TranscriptionModule));
 		}
 
-		// ----- J8: asking before a command on a busy or someone else's dictation
+		// ----- asking before a command on a busy or someone else's dictation
 
 		[Fact]
 		public void AsksBeforeACommandOnAnotherTypistsDictation()
@@ -201,7 +201,7 @@ namespace DSS.Tests
 			Assert.True(ValidateExecuteCommand.IsShowDialogOfOthreDictation(new DictationReference()));
 		}
 
-		// ----- J9: connecting a recorder
+		// ----- connecting a recorder
 
 		static Device NewRecorder()
 		{
@@ -279,7 +279,7 @@ namespace DSS.Tests
 			Assert.Null(FileOperation.Instance.Processor.GetStorageDeviceFolders(device));
 		}
 
-		// ----- J10: running, counting and cancelling file-operation commands
+		// ----- running, counting and cancelling file-operation commands
 
 		[Fact]
 		public void CommandManagerCountsCancelsAndWaitsForTheDownload()
@@ -302,7 +302,7 @@ namespace DSS.Tests
 			FileOperation.Instance.DeviceConnect.Disconnect(device);
 		}
 
-		// ----- J11: the voice folder index
+		// ----- the voice folder index
 
 		[Fact]
 		public void VoiceFolderIndexKeepsFileNameOrderAndFollowsItsFolder()

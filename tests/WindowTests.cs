@@ -69,7 +69,7 @@ namespace DSS.Tests
 			return item;
 		}
 
-		// ----- J1: restoring the window from the saved options
+		// ----- restoring the window from the saved options
 
 		[Fact]
 		public void TheWindowStartsAsTheSavedOptionsSay()
@@ -108,7 +108,7 @@ namespace DSS.Tests
 			window.Close();
 		}
 
-		// ----- J2: restoring the toolbars
+		// ----- restoring the toolbars
 
 		[Fact]
 		public void TheToolbarsShowTheSavedButtonsInTheSavedOrder()
@@ -131,7 +131,7 @@ namespace DSS.Tests
 			window.Close();
 		}
 
-		// ----- J3: customising the toolbars from their menus
+		// ----- customising the toolbars from their menus
 
 		[Fact]
 		public void ToolbarMenusHideShowAndResetButtonsAndTheLayoutIsKept()
@@ -172,7 +172,7 @@ namespace DSS.Tests
 			window.Close();
 		}
 
-		// ----- J4: the toolbar buttons follow the selected dictation
+		// ----- the toolbar buttons follow the selected dictation
 
 		[Fact]
 		public void ButtonsFollowTheRulesForTheSelectedDictation()
@@ -202,7 +202,7 @@ namespace DSS.Tests
 			window.Close();
 		}
 
-		// ----- J5: the panes' right-click menus run the window's commands
+		// ----- the panes' right-click menus run the window's commands
 
 		[Fact]
 		public void PaneMenusRunTheWindowsCommandsOnTheSelectedDictation()
@@ -233,7 +233,7 @@ namespace DSS.Tests
 			window.Close();
 		}
 
-		// ----- J6: closing while a transfer runs
+		// ----- closing while a transfer runs
 
 		[Fact]
 		public void ClosingDuringATransferWaitsForItToStop()
