@@ -18,7 +18,7 @@ namespace DSS.App.TranscriptionModule {
         private void MuchTBStandard(int index, Boolean check) {
             // Equals the current item count, so a button shown again is ordered after every button
             // already on the toolbar; for example, with 9 items it gets order 9.
-            UInt32 buttonCount = UInt32.Parse(StandardToolbar.Items.Count.ToString());
+            UInt32 buttonCount = (UInt32)StandardToolbar.Items.Count;
             UInt32 status = 0;
 
             //表示状態の場合は非表示処理
@@ -270,7 +270,7 @@ namespace DSS.App.TranscriptionModule {
             // The order is the index in editToolbar.Items, including any non-button items, so the
             // numbers can have gaps.
             for (int i = 0; i < editToolbar.Items.Count; i++) {
-                item = (object)editToolbar.Items[i] as ToolStripButton;
+                item = editToolbar.Items[i] as ToolStripButton;
 
                 if (item == null) {
                     continue;
@@ -423,7 +423,7 @@ namespace DSS.App.TranscriptionModule {
         private void MuchTBEdit(int index, Boolean check) {
             // The count, including any non-button items, becomes the order of the button being
             // shown, which places it last. For example, with 4 items its order is 4.
-            UInt32 buttonCount = UInt32.Parse(editToolbar.Items.Count.ToString());
+            UInt32 buttonCount = (UInt32)editToolbar.Items.Count;
             UInt32 status = 0;
 
             //表示状態の場合は非表示処理
