@@ -395,9 +395,9 @@ namespace DSS.App.TranscriptionModule {
         private void Edit_ContextIvent(object sender, EventArgs e) {
             UnitDebug.Write("TMMainWindow", "Edit_ContextIvent", "コールされた", true, null);
             // Only a ToolStripMenuItem can toggle a button; any other sender is ignored.
-            ToolStripMenuItem buf = sender as ToolStripMenuItem;
+            ToolStripMenuItem tmpToolStripMenuItem = sender as ToolStripMenuItem;
 
-            if (buf == null) {
+            if (tmpToolStripMenuItem == null) {
                 return;
             }
 
@@ -406,13 +406,13 @@ namespace DSS.App.TranscriptionModule {
             // If no entry text matches, index ends equal to the menu item count. MuchTBEdit then
             // removes nothing when hiding, and sets no option when showing.
             for (index = 0; index < editContextMenuStrip.Items.Count; index++) {
-                if (editContextMenuStrip.Items[index].Text == buf.Text) {
+                if (editContextMenuStrip.Items[index].Text == tmpToolStripMenuItem.Text) {
                     break;
                 }
             }
             // The Checked value is passed as it stands, and true means hide. This assumes the
             // handler runs before the menu item flips its checked state.
-            MuchTBEdit(index, buf.Checked);
+            MuchTBEdit(index, tmpToolStripMenuItem.Checked);
         }
 
         /// <summary>
